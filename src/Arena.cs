@@ -1,0 +1,117 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class ArenaEntry
+{
+	public string Name;
+	public int levelIndex;
+	public bool Unlocked;
+}
+
+[Serializable]
+public class Arena : MonoBehaviour
+{
+	[NonSerialized]
+	public static Arena Manager;
+	public ArenaEntry[] arenas;
+	
+	[NonSerialized]
+	public static System.Collections.Generic.Dictionary<string, ArenaEntry> Arenas 
+		= new System.Collections.Generic.Dictionary<string, ArenaEntry>();
+
+#region Standard Functions
+	#region Function: Awake()
+	// -----------------------------------------------------------------
+    // Name : Awake()
+	// Desc : 
+	// -----------------------------------------------------------------
+	public virtual
+	void Awake () {
+		DontDestroyOnLoad(this);
+	}
+	#endregion
+	
+	#region Function: Start()
+	// -----------------------------------------------------------------
+    // Name : Start()
+	// Desc : 
+	// -----------------------------------------------------------------
+	public virtual
+    void Start() 
+    {
+		foreach(ArenaEntry a in arenas)
+			Arenas[a.Name] = a;
+		
+		int[] ShouldAdd = null;	
+		
+		if(SecurePrefs.HasKey("Arenas") == false)
+		{
+			ShouldAdd = new int[arenas.Length];
+			for(int i = 0; i < arenas.Length; i++)
+				ShouldAdd[i] = (arenas[i].Unlocked) ? 1 : 0;		
+			
+			ArrayPrefs.SetIntArray("Arenas", ShouldAdd);
+		}
+		
+		ShouldAdd = new int[arenas.Length];		
+		ShouldAdd = ArrayPrefs.GetIntArray("Arenas");
+		for(int j = 0; j < arenas.Length; j++)
+        	arenas[j].Unlocked = ShouldAdd[j] == 1 ? true: false;	
+    }
+
+	#endregion   
+	
+	#region Function: OnDisable()
+	// -----------------------------------------------------------------
+    // Name : OnDisable()
+	// Desc : 
+	// -----------------------------------------------------------------
+	public virtual
+	void OnDisable () {
+		int[] ShouldAdd = null;
+		
+		ShouldAdd = new int[arenas.Length];
+		for(int i = 0; i < arenas.Length; i++)
+			ShouldAdd[i] = (arenas[i].Unlocked) ? 1 : 0;		
+		
+		ArrayPrefs.SetIntArray("Arenas", ShouldAdd);
+	}
+
+	#endregion 
+#endregion
+
+#region Dynamic Functions
+	#region Function: GetName()
+	// -----------------------------------------------------------------
+	// Name : GetName()
+	// Desc : 
+	// -----------------------------------------------------------------
+	public virtual 
+	string GetName (int iVal) {
+		return((string)arenas[iVal].Name);
+	}
+	public virtual 
+	int GetIndex (int iVal) {
+		return((int)arenas[iVal].levelIndex);
+	}
+	public virtual 
+	ArenaEntry GetArena(int iVal) {
+		return((ArenaEntry)arenas[iVal]);
+	}
+	#endregion 
+#endregion  
+	
+	#region Function: Main()
+	// -----------------------------------------------------------------
+    // Name : Main()
+	// Desc : 
+	// -----------------------------------------------------------------
+	public virtual
+	void Main () {
+		Manager = (Arena)FindObjectOfType(typeof(Arena));
+		if(Manager == null)		
+			Debug.Log("Could not locate the Arena Manager.");		
+	}
+	#endregion 
+}

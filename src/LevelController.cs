@@ -1,0 +1,59 @@
+using UnityEngine;
+
+[System.Serializable] public class LevelController : MonoBehaviour {
+
+	public GameObject[] Items;
+	public GameObject Grid;
+	
+	public GameObject[] uniqueItem;
+	
+	public int selectedItem = -1;
+		
+	public void Start () {
+    for(int i=0; i < Items.Length; i++) {
+		AddItem( Random.Range(i,Items.Length) );
+    }
+	}
+	
+	public void AddItem ( int i ) {
+		GameObject it = (GameObject)Instantiate (Items[i], Vector3.zero, Quaternion.identity);
+		it.tag = "Element";
+		it.name = "Item";
+		it.transform.parent = Grid.transform;
+		it.transform.localScale = new Vector3(1,1,1);
+		
+		uniqueItem = GameObject.FindGameObjectsWithTag("Element");
+		
+		UIDragObject dragObj = it.GetComponent<UIDragObject>();
+		dragObj.target = Grid.transform as Transform;
+		
+		 
+
+		uniqueItem = GameObject.FindGameObjectsWithTag("Element");
+		Arrange();
+	}
+	
+	public void MoveDown(int MyRef) {
+     for(int i=0; i<=uniqueItem.Length - 1; i++) {
+          int count =0;
+          if(count > MyRef) {
+               Transform tmpPos = uniqueItem[i].transform;
+               Vector3 pos = tmpPos.localPosition;
+               pos.x = tmpPos.localPosition.x + 125;
+               tmpPos.localPosition = pos;
+          }
+          
+          
+     }
+	}	
+	
+	public void Arrange() {
+	UIGrid someGrid = Grid.GetComponent<UIGrid>();
+	someGrid.repositionNow = true;
+    }
+ 
+	public void Exit () {
+		Game.Manager.LoadLevel( 1 );
+	}
+
+}
