@@ -50,3 +50,41 @@ public class NodeEndAction
 	public NodeEndActions Action;
 	public int Parameter;
 }
+
+[Serializable]
+public class Campaign : MonoBehaviour
+{
+	[NonSerialized] public static Campaign Manager;
+
+	public CampaignEntry[] Missions;
+
+	public void Awake () {
+		DontDestroyOnLoad(this);
+		LoadMissionStates();
+	}
+
+	public void SaveMissionStates () {
+
+		for(int i=0; i<Missions.Length; i++){
+			ArrayPrefs.SetBool("Mission"+i+"Unlocked",Missions[i].Unlocked);
+			ArrayPrefs.SetBool("Mission"+i+"Finished",Missions[i].Finished);
+		}
+
+	}
+
+	public void LoadMissionStates () {
+
+		for(int i=0; i<Missions.Length; i++){
+			if(!SecurePrefs.HasKey("Mission"+i+"Unlocked"))ArrayPrefs.SetBool("Mission"+i+"Unlocked",Missions[i].Unlocked);
+			else Missions[i].Unlocked = ArrayPrefs.GetBool("Mission"+i+"Unlocked");
+			if(!SecurePrefs.HasKey("Mission"+i+"Finished"))ArrayPrefs.SetBool("Mission"+i+"Finished",Missions[i].Finished);
+			else Missions[i].Finished = ArrayPrefs.GetBool("Mission"+i+"Finished");
+		}
+
+	}
+
+	public void Main () {
+		Manager=(Campaign)FindObjectOfType(typeof(Campaign));
+		if(Manager==null)Debug.Log("Could not locate the Campaign Manager.");
+	}
+}
