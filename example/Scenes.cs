@@ -10,9 +10,9 @@ public static class Scenes
 	#region Level 0
 	public static void Boot()
 	{
-		GameObject font = new GameObject("Default");
+		GameObject font = new GameObject("DlgFont");
 		font.AddComponent<UIFont>();
-		Host.Asset("Fonts/Default", font);
+		Host.Asset("Fonts/DlgFont", font);
 		Host.Asset("Maps/WorldMap", new GameObject("WorldMap"));
 
 		GameObject root = new GameObject("Game");
@@ -158,11 +158,11 @@ public static class Scenes
 
 	public static T Add<T>(string name, Transform parent = null) where T : Component { return Make(name, parent).AddComponent<T>(); }
 
-	/// <summary>A label with the placeholder font, as NGUI's labels always have one.</summary>
+	/// <summary>A label with the placeholder dialog font, as NGUI's labels always have one.</summary>
 	public static UILabel Label(string name, Transform parent = null)
 	{
 		UILabel label = Add<UILabel>(name, parent);
-		label.font = ((GameObject)Resources.Load("Fonts/Default")).GetComponent<UIFont>();
+		label.font = ((GameObject)Resources.Load("Fonts/DlgFont")).GetComponent<UIFont>();
 		return label;
 	}
 	#endregion

@@ -105,6 +105,14 @@ private Localization loc;
 					Campaign.Manager.Missions[13].Unlocked=true;
 					Campaign.Manager.Missions[14].Unlocked=true;
 					break;
+				case 11:
+					for (int i=3; i<=10; i++)
+						Campaign.Manager.Missions[i].Unlocked=true;
+					break;
+				case 12:
+					for (int i=7; i<=14; i++)
+						Campaign.Manager.Missions[i].Unlocked=true;
+					break;
 				case 13:
 					for (int i=0; i<Campaign.Manager.Missions.Length; i++)
 						Campaign.Manager.Missions[i].Unlocked=true;
