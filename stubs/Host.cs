@@ -162,8 +162,12 @@ namespace UnityEngine
 			MethodInfo[] found = Methods(c.GetType(), name);
 			MethodInfo withValue = found.FirstOrDefault(m => m.GetParameters().Length == 1);
 			MethodInfo without = found.FirstOrDefault(m => m.GetParameters().Length == 0);
-			MethodInfo method = hasValue && withValue != null ? withValue : without ?? withValue;
-			if (method == null) return null;
+			MethodInfo method = hasValue && withValue != null ? withValue : without;
+			if (method == null)
+			{
+				if (withValue != null) Debug.Log("Failed to call function " + name + " of class " + c.GetType().Name + ": it requires a parameter");
+				return null;
+			}
 			object[] args = new object[0];
 			if (method.GetParameters().Length == 1)
 			{
