@@ -52,7 +52,6 @@ public class BootTests : GameTest
 		Program.Settle();
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotNull(Object.FindObjectOfType(typeof(MainMenuController)));
-		Game.Mode = GameModes.Arcade;
 	}
 
 	[Fact]

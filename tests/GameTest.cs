@@ -16,6 +16,8 @@ public abstract class GameTest : IDisposable
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.systemLanguage = SystemLanguage.English;
 		Muneris.VirtualStore.VirtualStore.AnswerPaid = false;
+		Game.Mode = GameModes.Arcade;
+		Game.PlayerSide = PlayerSides.P1;
 		Console.SetOut(Log);
 		Program.Boot();
 	}

@@ -127,8 +127,6 @@ public class ScreenTests : GameTest
 		stage.RemoteGo();
 		Program.Settle();
 		Assert.Equal(7, Application.loadedLevel);
-		Game.Mode = GameModes.Arcade;
-		Game.PlayerSide = PlayerSides.P1;
 	}
 
 	[Fact]
