@@ -107,7 +107,7 @@ public class BattleTests : GameTest
 		});
 		Assert.Equal(new[] { "Health Potion", "x2", "Health Potion" }, new[] { button.itemName.text, button.itemQuantity.text, button.itemIcon.spriteName });
 		Game.Manager.P1Health = 50;
-		button.SendMessage("OnUse", null, SendMessageOptions.RequireReceiver);
+		button.gameObject.SendMessage("OnUse");
 		Host.Frame();
 		Assert.Equal(75f, Game.Manager.P1Health);
 		Assert.Equal("x1", button.itemQuantity.text);

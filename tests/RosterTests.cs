@@ -46,7 +46,7 @@ public class RosterTests : GameTest
 	{
 		OpenRoster();
 		Assert.Equal("Blaze", roster.Name.text);
-		roster.SendMessage("OnCharacterSelect", 1, SendMessageOptions.RequireReceiver);
+		roster.gameObject.SendMessage("OnCharacterSelect", 1);
 		Assert.Equal(new[] { "Prism", "1", "100", "4", "6", "2", "Prism Portrait", "DefenseType" },
 			new[] { roster.Name.text, roster.Level.text, roster.Health.text, roster.Attack.text, roster.Defense.text, roster.Break.text, roster.Portrait.spriteName, roster.Type.spriteName });
 		Assert.Equal(1, Game.P1Index);
