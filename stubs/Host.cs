@@ -295,19 +295,19 @@ namespace UnityEngine
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-			List<Component> built = new List<Component>();
-			GameObject copy = Copy(source, copies, built);
+			List<Component> made = new List<Component>();
+			GameObject copy = Copy(source, copies, made);
 			copy.name = source.name + "(Clone)";
 			if (position.HasValue) copy.transform.localPosition = position.Value;
 			if (rotation.HasValue) copy.transform.localRotation = rotation.Value;
 			foreach (KeyValuePair<Object, Object> pair in copies)
 				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields(pair.Key, pair.Value, copies);
-			Wake(built);
+			Wake(made);
 			return copies[original];
 		}
 
-		static GameObject Copy(GameObject source, Dictionary<Object, Object> copies, List<Component> built)
+		static GameObject Copy(GameObject source, Dictionary<Object, Object> copies, List<Component> made)
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
@@ -320,15 +320,15 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (c is Transform) continue;
-				Component made = (Component)Activator.CreateInstance(c.GetType(), true);
-				made.gameObject = copy;
-				copy.components.Add(made);
-				copies[c] = made;
-				built.Add(made);
+				Component component = (Component)Activator.CreateInstance(c.GetType(), true);
+				component.gameObject = copy;
+				copy.components.Add(component);
+				copies[c] = component;
+				made.Add(component);
 			}
 			foreach (Transform child in source.transform.children)
 			{
-				GameObject childCopy = Copy(child.gameObject, copies, built);
+				GameObject childCopy = Copy(child.gameObject, copies, made);
 				childCopy.transform.parent = copy.transform;
 				childCopy.transform.localPosition = child.localPosition;
 				childCopy.transform.localRotation = child.localRotation;
