@@ -44,23 +44,42 @@ public class BattleController : MonoBehaviour
 	// Desc : The player's action for the current exchange.
 	// -----------------------------------------------------------------
 	public virtual
-	void OnAttack () { Game.P1Action[Exchange] = ActionTypes.Attack; }
+	void OnAttack () { Pick(ActionTypes.Attack); }
 	
 	public virtual
-	void OnDefend () { Game.P1Action[Exchange] = ActionTypes.Defend; }
+	void OnDefend () { Pick(ActionTypes.Defend); }
 	
 	public virtual
-	void OnThrow () { Game.P1Action[Exchange] = ActionTypes.Break; }
+	void OnThrow () { Pick(ActionTypes.Break); }
+	
+	// A pick that nothing answers is answered by the enemy after one
+	// ExchangeTime (an ended turn stays ended until then); no pick goes
+	// past the turn's third exchange.
+	void Pick (ActionTypes action) {
+		if(Exchange > 2) return;
+		Game.P1Action[Exchange] = action;
+		StartCoroutine(Answer(Exchange));
+	}
+	
+	IEnumerator Answer (int exchange) {
+		yield return new WaitForSeconds(ExchangeTime);
+		if(Exchange == exchange)
+			StartCoroutine(EnemyAction((ActionTypes)UnityEngine.Random.Range(1, 4)));
+	}
 	#endregion
 	
 	#region Function: EnemyAction()
 	// -----------------------------------------------------------------
 	// Name : EnemyAction()
 	// Desc : The enemy's action: the exchange resolves, and after the
-	//        third one the turn ends for a moment.
+	//        third one the turn ends until the next action begins
+	//        another. The tutorial's free turns (steps 23 and 26) end
+	//        with their turn.
 	// -----------------------------------------------------------------
 	public virtual
 	IEnumerator EnemyAction (ActionTypes action) {
+		if(Exchange > 2) yield break;
+		Game.BattleState = BattleStates.Select;
 		int exchange = Exchange++;
 		Game.P2Action[exchange] = action;
 		Resolve(exchange);
@@ -73,8 +92,10 @@ public class BattleController : MonoBehaviour
 			Game.P2Action = new ActionTypes[3];
 			Exchange = 0;
 			
-			yield return new WaitForSeconds(ExchangeTime);
-			Game.BattleState = BattleStates.Select;
+			if(Game.TutorialState == TutorialStates.Tutorial23 || Game.TutorialState == TutorialStates.Tutorial26) {
+				Game.TutorialState++;
+				Game.BattleState = BattleStates.Select;
+			}
 		}
 	}
 	#endregion

@@ -50,7 +50,10 @@ public class TutorialController : UnityEngine.MonoBehaviour
 
 		{
 			if(BattleControls.BattleState == BattleStates.EndTurn)
+			{
 				OnNext();
+				PrevState = (int)Game.TutorialState;
+			}
 		}
 		
 		

@@ -27,31 +27,41 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void BattleTurnResolvesThreeExchangesThenEndsTheTurn()
+	public void BattleTurnResolvesThreePicksWithTheEnemysAnswersAndHoldsItsEnd()
 	{
 		OpenBattle();
 		battle.Initialize();
-		Assert.Equal(100f, Game.Manager.P2Health);
+		CharacterSheet p1 = Game.Manager.P1, p2 = Game.Manager.P2;
 		battle.OnAttack();
 		battle.StartCoroutine(battle.EnemyAction(ActionTypes.Break));
 		Assert.Equal(94f, Game.Manager.P2Health);
 		Assert.True(Tagged("P1Attack1Cam").enabled);
 		Assert.False(Camera.main.enabled);
+		Frames(1.1f);
+		Assert.Equal(ActionTypes.None, Game.P2Action[1]);
 		battle.OnThrow();
-		battle.StartCoroutine(battle.EnemyAction(ActionTypes.Defend));
-		Assert.Equal(92f, Game.Manager.P2Health);
-		Assert.True(Tagged("P1BreakCam").enabled);
-		battle.OnAttack();
-		battle.StartCoroutine(battle.EnemyAction(ActionTypes.Defend));
-		Assert.Equal(94f, Game.Manager.P1Health);
-		Assert.True(Tagged("P2Attack3Cam").enabled);
+		Frames(1.1f);
+		battle.OnDefend();
+		Frames(1.1f);
+		float p1Health = 100, p2Health = 100;
+		for (int i = 0; i < 3; i++)
+		{
+			ActionTypes mine = Game.P1Action[i], theirs = Game.P2Action[i];
+			Assert.NotEqual(ActionTypes.None, theirs);
+			if (BattleController.Beats(mine, theirs)) p2Health -= mine == ActionTypes.Attack ? p1.Attack : mine == ActionTypes.Defend ? p1.Defense : p1.Throw;
+			if (BattleController.Beats(theirs, mine)) p1Health -= theirs == ActionTypes.Attack ? p2.Attack : theirs == ActionTypes.Defend ? p2.Defense : p2.Throw;
+		}
+		Assert.Equal(new[] { p1Health, p2Health }, new[] { Game.Manager.P1Health, Game.Manager.P2Health });
 		Assert.Equal(BattleStates.Select, battle.BattleState);
 		Frames(1.1f);
 		Assert.Equal(BattleStates.EndTurn, battle.BattleState);
 		Assert.True(Camera.main.enabled);
-		Assert.False(Tagged("P2Attack3Cam").enabled);
+		Frames(3f);
+		Assert.Equal(BattleStates.EndTurn, battle.BattleState);
+		battle.OnAttack();
 		Frames(1.1f);
 		Assert.Equal(BattleStates.Select, battle.BattleState);
+		Assert.NotEqual(ActionTypes.None, Game.P2Action[0]);
 	}
 
 	[Fact]
@@ -158,50 +168,52 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void TutorialStepsDriveTheBattleAndEndInTheMissionDialogue()
+	public void TutorialIsPlayedToItsEndAtThePlayersPace()
 	{
 		TutorialController tutorial = null;
+		BoxCollider[] controls = null;
 		Game.TutorialState = TutorialStates.Tutorial0;
 		OpenBattle(() => {
 			tutorial = Scenes.Add<TutorialController>("Tutorial");
 			tutorial.BattleControls = battle;
 			tutorial.Panels = new GameObject[29];
 			for (int i = 0; i < 29; i++) tutorial.Panels[i] = Scenes.Make("Panel " + i, tutorial.transform);
-			tutorial.ScreenTap = Scenes.Add<BoxCollider>("Tap"); tutorial.BtnAttack = Scenes.Add<BoxCollider>("Attack");
-			tutorial.BtnDefend = Scenes.Add<BoxCollider>("Defend"); tutorial.BtnThrow = Scenes.Add<BoxCollider>("Throw");
+			// The screen tap, the action buttons, and the Next buttons of the enemy's attack and of the mission-end dialogue.
+			controls = new[] { Button("Tap", null, null), Button("Attack", "OnAttack", null), Button("Defend", "OnDefend", null),
+				Button("Throw", "OnThrow", null), Button("Next", null, tutorial.Panels[18].transform), Button("Next", null, tutorial.Panels[19].transform) };
+			tutorial.ScreenTap = controls[0]; tutorial.BtnAttack = controls[1]; tutorial.BtnDefend = controls[2]; tutorial.BtnThrow = controls[3];
 			tutorial.AttackHelp = Scenes.Make("Attack Help"); tutorial.DefenseHelp = Scenes.Make("Defense Help"); tutorial.BreakHelp = Scenes.Make("Break Help");
 		});
-		Assert.True(tutorial.Panels[0].activeSelf);
-		Assert.False(tutorial.Panels[1].activeSelf);
-		Assert.True(tutorial.ScreenTap.enabled);
-		Assert.False(tutorial.BtnAttack.enabled);
-		for (int i = 0; i < 5; i++) { tutorial.OnNext(); Host.Frame(); }
-		Assert.True(tutorial.Panels[5].activeSelf);
-		Assert.True(tutorial.BtnAttack.enabled);
-		Assert.False(tutorial.ScreenTap.enabled);
-		Assert.Equal(ActionTypes.Attack, Game.P1Action[0]);
-		Assert.Equal(ActionTypes.Break, Game.P2Action[0]);
-		Assert.Equal(94f, Game.Manager.P2Health);
-		tutorial.OnNext(); Host.Frame();
-		tutorial.OnNext(); Host.Frame();
-		Assert.True(tutorial.BtnDefend.enabled);
-		Assert.Equal(ActionTypes.Defend, Game.P1Action[2]);
-		tutorial.OnNext(); Host.Frame();
-		Assert.Equal(TutorialStates.Tutorial8, Game.TutorialState);
-		Frames(1.2f);
-		Assert.Equal(TutorialStates.Tutorial9, Game.TutorialState);
-		Assert.True(tutorial.ScreenTap.enabled);
-		Frames(1f);
-		while (Game.TutorialState < TutorialStates.Tutorial17) { tutorial.OnNext(); Host.Frame(); }
-		Frames(1.2f);
-		Assert.Equal(TutorialStates.Tutorial18, Game.TutorialState);
-		Assert.Equal(ActionTypes.Attack, Game.P2Action[0]);
-		tutorial.OnNext(); Host.Frame();
+		// A player reads each step for a moment (steps 7 and 16 for long) and presses what is enabled, unless the step moves on by itself.
+		bool[] shown = new bool[29];
+		float p1Health = 0;
+		for (int presses = 0; !shown[28]; presses++)
+		{
+			TutorialStates step = Game.TutorialState;
+			if (step == TutorialStates.Tutorial17) p1Health = Game.Manager.P1Health;
+			if (step == TutorialStates.Tutorial19) Assert.Equal(p1Health - Game.Manager.P2.Attack, Game.Manager.P1Health);
+			for (float t = 0; t < (step == TutorialStates.Tutorial7 || step == TutorialStates.Tutorial16 ? 5f : 0.6f) && Game.TutorialState == step; t += 1f / 30)
+			{
+				Host.Frame();
+				shown[(int)Game.TutorialState] |= tutorial.Panels[(int)Game.TutorialState].activeSelf;
+			}
+			if (Game.TutorialState == step && step != TutorialStates.Tutorial28)
+			{
+				Assert.True(step != TutorialStates.Tutorial8 && step != TutorialStates.Tutorial17, "step " + step + " waits for the turn's end");
+				System.Array.Find(controls, c => c.enabled && c.gameObject.activeInHierarchy).GetComponent<UIButtonEvent>().OnPress(true);
+			}
+			Assert.True(presses < 60, "stuck at " + step);
+		}
+		Assert.All(shown, Assert.True);
+		Assert.True(tutorial.BreakHelp.activeSelf);
 		Assert.Equal(DialogueStates.Mission1End, Game.DialogueState);
-		Assert.False(tutorial.Panels[18].activeSelf);
+	}
 
-		Game.TutorialState = TutorialStates.Tutorial23;
-		tutorial.OnNext();
-		Assert.Equal(TutorialStates.Tutorial23, Game.TutorialState);
+	BoxCollider Button(string name, string action, Transform panel)
+	{
+		UIButtonEvent button = Scenes.Add<UIButtonEvent>(name, panel);
+		button.targets = new[] { new TargetObject { target = Find("Tutorial"), functionName = "OnNextPress" }, new TargetObject { target = battle.gameObject, functionName = action } };
+		if (action == null) button.targets = new[] { button.targets[0] };
+		return button.gameObject.AddComponent<BoxCollider>();
 	}
 }
