@@ -14,12 +14,9 @@ private Localization loc;
 
 
 
-	public void Start () {
-		OnItemSelect(0);
-	}
-	
 	public void OnEnable () {
 		if (Localization.instance!=null) OnLocalize( Localization.instance );
+		OnItemSelect(0);
 	}
 	
 	public void OnLocalize (Localization locale) {

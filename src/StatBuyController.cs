@@ -9,10 +9,6 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 	public UILabel Coins;
 	public UISprite Pic;
 	Localization loc;
-	public virtual void Start()
-	{
-		OnItemSelect(26);
-	}
 	public virtual void OnEnable()
 	{
 		
@@ -20,6 +16,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 		{
 			OnLocalize(Localization.instance);
 		}
+		OnItemSelect(26);
 	}
 	public virtual void OnLocalize(Localization locale)
 	{

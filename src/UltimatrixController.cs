@@ -152,12 +152,13 @@ public class UltimatrixController : MonoBehaviour
 			else if (iVal == -2){	
 				print("got 800");
 				Game.Coins += 800;
+				SecurePrefs.SetInt("Coins", Game.Coins);
 				popUp.GetComponent<RewardsPopUp>().numCoin = 800;
-				Instantiate(popUp);
 			}
 			else{
 				print("got 100");
 				Game.Coins += 100;
+				SecurePrefs.SetInt("Coins", Game.Coins);
 				popUp.GetComponent<RewardsPopUp>().numCoin = 100;
 			}
 			StartCoroutine(showPopUp());

@@ -82,8 +82,15 @@ public class RosterTests : GameTest
 
 		Program.Press("OnAdsSelect:-2");
 		Assert.Equal(coins + 800, Game.Coins);
-		Assert.Contains("\n800", Find("Rewards Popup(Clone)").GetComponent<RewardsPopUp>().label.text);
+		Frames(2.1f);
+		popup = Find("Rewards Popup(Clone)");
+		Assert.Contains("\n800", popup.GetComponent<RewardsPopUp>().label.text);
+		popup.SendMessage("okClose");
+		Host.Frame();
+		Assert.Null(Find("Rewards Popup(Clone)"));
 		Program.Press("OnAdsSelect:-1");
+		Assert.Equal(coins + 900, Game.Coins);
+		Program.Boot();
 		Assert.Equal(coins + 900, Game.Coins);
 	}
 

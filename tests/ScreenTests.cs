@@ -159,6 +159,7 @@ public class ScreenTests : GameTest
 			mission.displayArena = Scenes.Label("Arena"); mission.displayImage = Scenes.Add<UISprite>("Image");
 		});
 		CharacterSheet enemy = System.Array.Find(Character.Manager.Characters, c => c.Name == mission.displayName.text);
+		Assert.InRange(System.Array.IndexOf(Character.Manager.Characters, enemy), 9, Character.Manager.Characters.Length - 10);
 		Assert.Equal(enemy.Name + " Hex", mission.displayImage.spriteName);
 		ArenaEntry arena = System.Array.Find(Arena.Manager.arenas, a => a.Name == mission.displayArena.text);
 		int level = int.Parse(mission.displayLevel.text.Substring(3));

@@ -105,6 +105,12 @@ public class ShopTests : GameTest
 		Assert.False(shop.NoticeUI.activeSelf);
 		Assert.True(shop.CoinsUI.activeSelf);
 		Assert.False(items.gameObject.activeSelf);
+
+		foreach (string word in new[] { "Escape", "OnMissions", "Escape", "OnItems" }) Program.Press(word);
+		Assert.Equal("Health Potion", items.Name.text);
+		SetCoins(100);
+		Program.Press("OnItemBuy");
+		Assert.Equal(new[] { 0, 1, 0 }, new[] { Game.Coins, Item.Manager.Items[0].Quantity, Item.Manager.Items[8].Quantity });
 	}
 
 	[Fact]
