@@ -212,8 +212,8 @@ public class BattleTests : GameTest
 	BoxCollider Button(string name, string action, Transform panel)
 	{
 		UIButtonEvent button = Scenes.Add<UIButtonEvent>(name, panel);
-		button.targets = new[] { new TargetObject { target = Find("Tutorial"), functionName = "OnNextPress" }, new TargetObject { target = battle.gameObject, functionName = action } };
-		if (action == null) button.targets = new[] { button.targets[0] };
+		TargetObject next = new TargetObject { target = Find("Tutorial"), functionName = "OnNextPress" };
+		button.targets = action == null ? new[] { next } : new[] { next, new TargetObject { target = battle.gameObject, functionName = action } };
 		return button.gameObject.AddComponent<BoxCollider>();
 	}
 }
