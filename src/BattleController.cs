@@ -72,7 +72,7 @@ public class BattleController : MonoBehaviour
 	// -----------------------------------------------------------------
 	// Name : EnemyAction()
 	// Desc : The enemy's action: the exchange resolves, and after the
-	//        third one the turn ends until the next action begins
+	//        third one the turn ends until the next exchange begins
 	//        another. The tutorial's free turns (steps 23 and 26) end
 	//        with their turn.
 	// -----------------------------------------------------------------
