@@ -109,7 +109,7 @@ public static class Scenes
 
 	static CharacterSheet[] Fighters()
 	{
-		string[] names = { "Blaze", "Prism", "Velocity", "Quadra", "Circuit", "Phantom", "Tidefang", "Skyzz", "Thornvine", "Rollbolt", "Brainiac", "Howler", "Stinger", "Glacier", "Magnet", "Shade", "Crystal", "Drift", "Ember" };
+		string[] names = { "Blaze", "Prism", "Velocity", "Quadra", "Circuit", "Phantom", "Tidefang", "Skyzz", "Thornvine", "Rollbolt", "Brainiac", "Howler", "Stinger", "Glacier", "Magnet", "Shade", "Crystal", "Drift", "Ember", "Torrent" };
 		CharacterSheet[] fighters = new CharacterSheet[names.Length];
 		for (int i = 0; i < names.Length; i++)
 		{
