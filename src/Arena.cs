@@ -56,7 +56,7 @@ public class Arena : MonoBehaviour
 		
 		ShouldAdd = new int[arenas.Length];		
 		ShouldAdd = ArrayPrefs.GetIntArray("Arenas");
-		for(int j = 0; j < arenas.Length; j++)
+		for(int j = 0; j < arenas.Length && j < ShouldAdd.Length; j++)
         	arenas[j].Unlocked = ShouldAdd[j] == 1 ? true: false;	
     }
 

@@ -26,6 +26,7 @@ public class Cam :MonoBehaviour
 	private Camera P2BreakCam;	
 	private Camera P2IntroCam;	
 	private Camera P2SpecialCam;
+	private Camera MainCam;
 	
 	
 	private bool Initialized;
@@ -39,7 +40,7 @@ public class Cam :MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual
     void Start() {
-		ActiveCamera = Camera.main;
+		ActiveCamera = MainCam = Camera.main;
 	}
 	#endregion
 	
@@ -149,8 +150,8 @@ public class Cam :MonoBehaviour
 	public virtual
 	void OpenMain () { if(!Initialized) return;
 		ActiveCamera.enabled = false;			
-		Camera.main.enabled = true;	
-		ActiveCamera = Camera.main;
+		MainCam.enabled = true;	
+		ActiveCamera = MainCam;
 	}
 	#endregion
 	#region Function: OpenIntermission()

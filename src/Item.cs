@@ -17,7 +17,7 @@ public class Item : MonoBehaviour {
 		}
 		quan=new int[Items.Length];
 		quan=ArrayPrefs.GetIntArray("Inventory");
-		for(int i=0;i<Items.Length;i++)Items[i].Quantity=quan[i];
+		for(int i=0;i<Items.Length && i<quan.Length;i++)Items[i].Quantity=quan[i];
 	}
 
 	public void OnApplicationQuit () {

@@ -11,7 +11,9 @@ using UnityEngine;
 		
 	public void Start () {
     for(int i=0; i < Items.Length; i++) {
-		AddItem( Random.Range(i,Items.Length) );
+		int pick = Random.Range(i,Items.Length);
+		GameObject picked = Items[pick]; Items[pick] = Items[i]; Items[i] = picked;
+		AddItem( i );
     }
 	}
 	
@@ -35,7 +37,7 @@ using UnityEngine;
 	
 	public void MoveDown(int MyRef) {
      for(int i=0; i<=uniqueItem.Length - 1; i++) {
-          int count =0;
+          int count =i;
           if(count > MyRef) {
                Transform tmpPos = uniqueItem[i].transform;
                Vector3 pos = tmpPos.localPosition;

@@ -97,6 +97,7 @@ using System.Collections;
 	}
 			
 	public void OnBack () {
+		StopCoroutine( "DisplayVersion" );
 		Game.Manager.FadeToObject( optionsUI, mainUI );
 		Game.Manager.DisplayVersion = false;
 		BackFunction = OnExit;

@@ -15,7 +15,8 @@ using UnityEngine;
 	
 	public void Initialize () {
 // find a target
-		target = GameObject.FindGameObjectWithTag(targetTag).transform;
+		GameObject found = GameObject.FindGameObjectWithTag(targetTag);
+		if(found != null) target = found.transform;
 		if(target != null) transform.LookAt (target);
 		Initialized = true;
 	}

@@ -74,7 +74,7 @@ public IEnumerator PlayAnim(int i){
 				mDelta = Time.deltaTime;
 				mSprite.spriteName = mSpriteNames[x];
 				yield return new WaitForSeconds(mDelta);
-				}if(!Game.Manager.isFading || !Game.Manager.isLoading) { Send(); }
+				}if(!Game.Manager.isFading && !Game.Manager.isLoading) { Send(); }
 			}break;
 			default:
 			break;
@@ -102,7 +102,7 @@ public void Send ()
 	{ 
 	if (enabled && NGUITools.GetActive(gameObject))
 		{
-		if (target != null || !string.IsNullOrEmpty(functionName))
+		if (target != null && !string.IsNullOrEmpty(functionName))
 			{if (includeChildren)
 				{
 				Transform[] transforms = target.GetComponentsInChildren<Transform>();

@@ -38,7 +38,7 @@ public class UIButtonEvent : MonoBehaviour
 		
 				for (int i = 0; i < targets.Length; ++i)
 		{
-			if (targets[i].target != null  || !string.IsNullOrEmpty(targets[i].functionName ))
+			if (targets[i].target != null  && !string.IsNullOrEmpty(targets[i].functionName ))
 			{
 				if (targets[i].includeChildren)
 				{

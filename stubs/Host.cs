@@ -226,6 +226,11 @@ namespace UnityEngine
 			return co;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner, string name)
+		{
+			foreach (Coroutine co in coroutines) if (co.owner == owner && co.name == name) co.done = true;
+		}
+
 		static bool Ready(Coroutine co)
 		{
 			if (!co.owner || !co.owner.gameObject.activeInHierarchy) { co.done = true; return false; }

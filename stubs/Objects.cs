@@ -155,7 +155,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine(string methodName) { return Host.StartCoroutine(this, (IEnumerator)Host.Invoke(this, methodName, null, false, false)); }
+		public Coroutine StartCoroutine(string methodName) { Coroutine co = Host.StartCoroutine(this, (IEnumerator)Host.Invoke(this, methodName, null, false, false)); co.name = methodName; return co; }
+		public void StopCoroutine(string methodName) { Host.StopCoroutines(this, methodName); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 
@@ -221,6 +222,7 @@ namespace UnityEngine
 		internal Coroutine waitFor;
 		internal AsyncOperation waitLoad;
 		internal bool done;
+		internal string name;
 	}
 
 	public class WaitForSeconds

@@ -131,6 +131,9 @@ public class BattleTests : GameTest
 		Application.Quit();
 		Program.Boot();
 		Assert.Equal(1, Item.Manager.Items[0].Quantity);
+		PlayerPrefs.SetString("Inventory", "4");
+		Program.Boot();
+		Assert.Equal(4, Item.Manager.Items[0].Quantity);
 	}
 
 	[Fact]

@@ -16,6 +16,10 @@ public class GameTests : GameTest
 		Application.Quit();
 		Program.Boot();
 		Assert.True(Arena.Manager.arenas[2].Unlocked);
+		PlayerPrefs.SetString("Arenas", "0");
+		Program.Boot();
+		Assert.False(Arena.Manager.arenas[0].Unlocked);
+		Assert.True(Arena.Manager.arenas[1].Unlocked);
 		Game.Manager.LoadArena("1");
 		Program.Settle();
 		Assert.Equal(6, Application.loadedLevel);

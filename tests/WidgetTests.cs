@@ -92,6 +92,7 @@ public class WidgetTests : GameTest
 		UIButtonEvent button = Scenes.Add<UIButtonEvent>("Button");
 		button.trigger = Trigger.OnClick;
 		button.targets = new[] {
+			new TargetObject { functionName = "Use", param = 0 },
 			new TargetObject { target = Find("Game"), functionName = "Use", param = 0 },
 			new TargetObject { target = Find("Game"), functionName = "Use", param = 1, includeChildren = true },
 		};
