@@ -37,8 +37,7 @@ using UnityEngine;
 	
 	public void MoveDown(int MyRef) {
      for(int i=0; i<=uniqueItem.Length - 1; i++) {
-          int count =i;
-          if(count > MyRef) {
+          if(i > MyRef) {
                Transform tmpPos = uniqueItem[i].transform;
                Vector3 pos = tmpPos.localPosition;
                pos.x = tmpPos.localPosition.x + 125;
