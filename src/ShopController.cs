@@ -17,7 +17,7 @@ public class ShopController : UnityEngine.MonoBehaviour
 	{
 		BackFunction = OnExit;
 		FreeCoinButton.SetActive(false);
-		UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("OPENIAP ", UnityEngine.PlayerPrefs.GetInt("OpenIAP")));
+		UnityEngine.Debug.Log("OPENIAP " + UnityEngine.PlayerPrefs.GetInt("OpenIAP"));
         
 		if(UnityEngine.PlayerPrefs.HasKey("OpenIAP") && UnityEngine.PlayerPrefs.GetInt("OpenIAP") == 1)
 		{ 
@@ -38,7 +38,7 @@ public class ShopController : UnityEngine.MonoBehaviour
 		bool isShown = true;
 		FreeCoinButton.SetActive(false);
 		
-		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(BackFunction, null) && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
+		if (BackFunction != null && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 		{
 			BackFunction();
 		}

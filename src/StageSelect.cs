@@ -30,7 +30,7 @@ public class StageSelect : UnityEngine.MonoBehaviour
 		
 		if (newFont != "DlgFont" && StageName.font.name != newFont)
 		{ // Do the hokey thing here where we we instantiate the new font from a resource
-			UnityEngine.GameObject fontAsset = ((UnityEngine.GameObject) UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("Fonts/", newFont)));
+			UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
 			StageName.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
 		}
 
@@ -55,7 +55,7 @@ public class StageSelect : UnityEngine.MonoBehaviour
 				if(tempName != StageName.text) 
 					StageName.text = tempName;
 				
-				StagePortrait.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Game.BattleArena.Name, " Portrait");
+				StagePortrait.spriteName = Game.BattleArena.Name + " Portrait";
 			}
 		}
 		
@@ -67,7 +67,7 @@ public class StageSelect : UnityEngine.MonoBehaviour
 			if(tempName != StageName.text) 
 					StageName.text = tempName;
 			
-			StagePortrait.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Game.BattleArena.Name, " Portrait");
+			StagePortrait.spriteName = Game.BattleArena.Name + " Portrait";
 		}
 		
 		Fade.Play(true);
@@ -80,13 +80,13 @@ public class StageSelect : UnityEngine.MonoBehaviour
 		Fade.Reset();
 		SlideIn.Reset();
 
-		Game.BattleArena = Arena.Manager.GetArena(UnityScript.Lang.UnityBuiltins.parseInt(sVal));
+		Game.BattleArena = Arena.Manager.GetArena(int.Parse(sVal));
 		
 		string tempName = loc.Get(Game.BattleArena.Name);
 			if(tempName != StageName.text) 
 					StageName.text = tempName;
 		
-		StagePortrait.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(Game.BattleArena.Name, " Portrait");
+		StagePortrait.spriteName = Game.BattleArena.Name + " Portrait";
 
 
 		Fade.Play(true);

@@ -29,7 +29,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 		
 		if (newFont != "DlgFont" && Name.font.name != newFont)
 		{ // Do the hokey thing here where we we instantiate the new font from a resource
-			UnityEngine.GameObject fontAsset = ((UnityEngine.GameObject) UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("Fonts/", newFont)));
+			UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
 			Name.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
 			Price.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
 			Desc.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
@@ -41,7 +41,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		Coins.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Game.Coins, string.Empty);
+		Coins.text = Game.Coins + string.Empty;
 	}
 	public virtual void OnItemSelect(int iVal)
 	{
@@ -52,13 +52,13 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 		if(tempName != Name.text)
 			Name.text = tempName;
 
-		string tempDesc = loc.Get(Boo.Lang.Runtime.RuntimeServices.op_Addition(entry.Name, " Item Desc"));
+		string tempDesc = loc.Get(entry.Name + " Item Desc");
 		if(tempDesc != Desc.text)
 			Desc.text = tempDesc;
 		
 		Price.text = entry.Price.ToString();
-		Qty.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("x", entry.Quantity.ToString());
-		Pic.spriteName = Boo.Lang.Runtime.RuntimeServices.op_Addition(entry.Name, " Portrait");
+		Qty.text = "x" + entry.Quantity.ToString();
+		Pic.spriteName = entry.Name + " Portrait";
 
 		System.Collections.Hashtable parameters = new System.Collections.Hashtable();
 		parameters.Add("selected", entry.Name);
@@ -78,7 +78,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 			Game.Coins -= price;
 			SecurePrefs.SetInt("Coins", Game.Coins);
             
-			Qty.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("x", Item.Manager.Items[Game.SelectedItemIndex].Quantity.ToString());
+			Qty.text = "x" + Item.Manager.Items[Game.SelectedItemIndex].Quantity.ToString();
 			
 			int[] Inventory;
 			Inventory = new int[((System.Array) Item.Manager.Items).Length];

@@ -62,14 +62,14 @@ public class SurvivalNodeController : UnityEngine.MonoBehaviour
 			
 			if (Count.font.name != newFont)
 			{ // Do the hokey thing here where we we instantiate the new font from a resource
-				UnityEngine.GameObject fontAsset = ((UnityEngine.GameObject) UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("Fonts/", newFont)));
+				UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
 				Count.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
 			}
 
 
 			LocCoins = loc.Get("Coins");
 	
-			Count.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("+", Survival.Manager.Rewards[nodeIndex].CoinValue), "\n"), LocCoins), "!");	
+			Count.text = "+" + Survival.Manager.Rewards[nodeIndex].CoinValue + "\n" + LocCoins + "!";	
 		}
 	}
 	public virtual void OnEnter()

@@ -271,6 +271,6 @@ public class TutorialController : UnityEngine.MonoBehaviour
         Game.TutorialState = (TutorialStates)((int)Game.TutorialState + 1);
 		stateChanged = true;
 		NextDelay = .5f;
-		UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("NEW STATE: ", Game.TutorialState));
+		UnityEngine.Debug.Log("NEW STATE: " + Game.TutorialState);
 	}
 }
