@@ -57,7 +57,7 @@ public class Arena : MonoBehaviour
 		ShouldAdd = new int[arenas.Length];		
 		ShouldAdd = ArrayPrefs.GetIntArray("Arenas");
 		for(int j = 0; j < arenas.Length && j < ShouldAdd.Length; j++)
-        	arenas[j].Unlocked = ShouldAdd[j] == 1 ? true: false;	
+        	arenas[j].Unlocked = ShouldAdd[j] == 1;	
     }
 
 	#endregion   
@@ -89,15 +89,15 @@ public class Arena : MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual 
 	string GetName (int iVal) {
-		return((string)arenas[iVal].Name);
+		return(arenas[iVal].Name);
 	}
 	public virtual 
 	int GetIndex (int iVal) {
-		return((int)arenas[iVal].levelIndex);
+		return(arenas[iVal].levelIndex);
 	}
 	public virtual 
 	ArenaEntry GetArena(int iVal) {
-		return((ArenaEntry)arenas[iVal]);
+		return(arenas[iVal]);
 	}
 	#endregion 
 #endregion  

@@ -445,7 +445,7 @@ public class Game : MonoBehaviour {
 			Resources.UnloadUnusedAssets();
 			
 			while (LoadProgress<1) {
-				LoadProgress += (1) * Time.deltaTime;
+				LoadProgress += Time.deltaTime;
 				LoadProgress = Mathf.Clamp (LoadProgress, 0, 1 );
 				yield return null;
 			}
@@ -469,7 +469,7 @@ public class Game : MonoBehaviour {
 			Resources.UnloadUnusedAssets();
 			
 			while (LoadProgress<1) {
-				LoadProgress += (1) * Time.deltaTime;
+				LoadProgress += Time.deltaTime;
 				LoadProgress = Mathf.Clamp (LoadProgress, 0, 1 );
 				yield return null;
 			}

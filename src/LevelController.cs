@@ -27,7 +27,7 @@ using UnityEngine;
 		uniqueItem = GameObject.FindGameObjectsWithTag("Element");
 		
 		UIDragObject dragObj = it.GetComponent<UIDragObject>();
-		dragObj.target = Grid.transform as Transform;
+		dragObj.target = Grid.transform;
 		
 		 
 

@@ -14,7 +14,7 @@ private Localization loc;
 
 	public void OnEnable () {
 		if (Localization.instance!=null) OnLocalize( Localization.instance );
-		OnItemSelect(0+8);
+		OnItemSelect(8);
 	}
 	
 	public void OnLocalize (Localization locale) {

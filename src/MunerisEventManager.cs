@@ -12,39 +12,39 @@ public class MunerisEventManager : MonoBehaviour
 		PlayerPrefs.SetInt("adsDisabled", 1);
 		var hash = new Hashtable ();
 		if (itemName == "package0") {
-			hash.Add ("item", ("3600 Coins"));
+			hash.Add ("item", "3600 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (3600);
 		} else if(itemName == "package1") {
-			hash.Add ("item", ("13500 Coins"));
+			hash.Add ("item", "13500 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (13500);
 		} else if(itemName == "package2") {
-			hash.Add ("item", ("30000 Coins"));
+			hash.Add ("item", "30000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (30000);
 		} else if(itemName == "package3") {
-			hash.Add ("item", ("90000 Coins"));
+			hash.Add ("item", "90000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (90000);
 		} else if(itemName == "package4") {
-			hash.Add ("item", ("360000 Coins"));
+			hash.Add ("item", "360000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (360000);
 		} else if(itemName == "package5") {
-			hash.Add ("item", ("13500 Coins (60% Off)"));
+			hash.Add ("item", "13500 Coins (60% Off)");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (13500);
 		} else if(itemName == "package6") {
-			hash.Add ("item", ("30000 Coins (60% Off)"));
+			hash.Add ("item", "30000 Coins (60% Off)");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (30000);
 		} else if(itemName == "package7") {
-			hash.Add ("item", ("90000 Coins (60% Off)"));
+			hash.Add ("item", "90000 Coins (60% Off)");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (90000);
 		} else if(itemName == "package8") {
-			hash.Add ("item", ("360000 Coins (60% Off)"));
+			hash.Add ("item", "360000 Coins (60% Off)");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase", hash);
 			Game.Manager.AddCoins (360000);
 		}
@@ -57,19 +57,19 @@ public class MunerisEventManager : MonoBehaviour
 		GameObject.Find ("HeroTime").BroadcastMessage("OnFinishBuyCoins");
 		var hash = new Hashtable ();
 		if (itemName == "package0") {
-			hash.Add ("item", ("3600 Coins"));
+			hash.Add ("item", "3600 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase Failed", hash);
 		} else if(itemName == "package1") {
-			hash.Add ("item", ("13500 Coins"));
+			hash.Add ("item", "13500 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase Failed", hash);
 		} else if(itemName == "package2") {
-			hash.Add ("item", ("30000 Coins"));
+			hash.Add ("item", "30000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase Failed", hash);
 		} else if(itemName == "package3") {
-			hash.Add ("item", ("90000 Coins"));
+			hash.Add ("item", "90000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase Failed", hash);
 		} else if(itemName == "package4") {
-			hash.Add ("item", ("360000 Coins"));
+			hash.Add ("item", "360000 Coins");
 			Muneris.AppEvent.AppEvents.Report("Customer Purchase Failed", hash);
 		}
 	}

@@ -14,14 +14,14 @@ public class StageSelect : UnityEngine.MonoBehaviour
 	public virtual void OnEnable()
 	{
 		
-		if ((UnityEngine.Object) Localization.instance != (UnityEngine.Object) null)
+		if (Localization.instance != null)
 		{
 			OnLocalize(Localization.instance);
 		}
 	}
 	public virtual void OnLocalize(Localization locale)
 	{
-		if ((bool) locale)
+		if (locale)
 		{ // Localize
 			loc = locale;
 		}
@@ -31,7 +31,7 @@ public class StageSelect : UnityEngine.MonoBehaviour
 		if (newFont != "DlgFont" && StageName.font.name != newFont)
 		{ // Do the hokey thing here where we we instantiate the new font from a resource
 			UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
-			StageName.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
+			StageName.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
 		}
 
 		

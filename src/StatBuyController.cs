@@ -12,7 +12,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 	public virtual void OnEnable()
 	{
 		
-		if ((UnityEngine.Object) Localization.instance != (UnityEngine.Object) null)
+		if (Localization.instance != null)
 		{
 			OnLocalize(Localization.instance);
 		}
@@ -20,7 +20,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 	}
 	public virtual void OnLocalize(Localization locale)
 	{
-		if ((bool) locale)
+		if (locale)
 		{ // Localize
 			loc = locale;
 		}
@@ -30,11 +30,11 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 		if (newFont != "DlgFont" && Name.font.name != newFont)
 		{ // Do the hokey thing here where we we instantiate the new font from a resource
 			UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
-			Name.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
-			Price.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
-			Desc.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
-			Qty.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
-			Coins.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
+			Name.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
+			Price.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
+			Desc.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
+			Qty.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
+			Coins.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
 		}
 
 		
@@ -81,8 +81,8 @@ public class StatBuyController : UnityEngine.MonoBehaviour
 			Qty.text = "x" + Item.Manager.Items[Game.SelectedItemIndex].Quantity.ToString();
 			
 			int[] Inventory;
-			Inventory = new int[((System.Array) Item.Manager.Items).Length];
-			for (int i = 0; i < ((System.Array) Item.Manager.Items).Length; ++i)
+			Inventory = new int[Item.Manager.Items.Length];
+			for (int i = 0; i < Item.Manager.Items.Length; ++i)
 			{
 				Inventory[i] = Item.Manager.Items[i].Quantity;
 			}

@@ -21,7 +21,7 @@ public class SurvivalNodeController : UnityEngine.MonoBehaviour
 				break;
 			case SurvivalNodeTypes.Reward:
 				Reward = Survival.Manager.Rewards[nodeIndex];
-				RewardTweener = ((UITweener) ((UnityEngine.Component) Count).gameObject.GetComponent(typeof(UITweener)));
+				RewardTweener = (UITweener) Count.gameObject.GetComponent(typeof(UITweener));
 				if (Survival.Manager.Rewards[nodeIndex].Finished)
 					RewardTweener.Play(true);
 				break;
@@ -48,7 +48,7 @@ public class SurvivalNodeController : UnityEngine.MonoBehaviour
 				break;
 		}
 		
-		if((UnityEngine.Object) Localization.instance != (UnityEngine.Object)null)
+		if(Localization.instance != null)
 		{
 			OnLocalize(Localization.instance);
 		}
@@ -63,7 +63,7 @@ public class SurvivalNodeController : UnityEngine.MonoBehaviour
 			if (Count.font.name != newFont)
 			{ // Do the hokey thing here where we we instantiate the new font from a resource
 				UnityEngine.GameObject fontAsset = (UnityEngine.GameObject) UnityEngine.Resources.Load("Fonts/" + newFont);
-				Count.font = ((UIFont) fontAsset.GetComponent(typeof(UIFont)));
+				Count.font = (UIFont) fontAsset.GetComponent(typeof(UIFont));
 			}
 
 

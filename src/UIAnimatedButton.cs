@@ -84,7 +84,7 @@ public IEnumerator PlayAnim(int i){
 	public void OnAnim(int i)
     {
    if (Reverse==true){StartPlaying= true;Reverse=false;}else{ 
-	Reverse = i==1? true : false;
+	Reverse = i==1;
     StartPlaying = true; }
         }
 

@@ -25,7 +25,7 @@ public class UIButtonEvent : MonoBehaviour
 	float ButtonFrequencyTimer = 0;
 	public void Update () { 
 	if (ButtonFrequencyTimer > 0) ButtonFrequencyTimer = Mathf.Clamp(
-		ButtonFrequencyTimer - 1 * Time.deltaTime,0,ButtonFrequency);
+		ButtonFrequencyTimer - Time.deltaTime,0,ButtonFrequency);
 	
 	}
 	public void OnClick () { if (trigger == Trigger.OnClick) Send(); }
