@@ -54,7 +54,6 @@ public class Arena : MonoBehaviour
 			ArrayPrefs.SetIntArray("Arenas", ShouldAdd);
 		}
 		
-		ShouldAdd = new int[arenas.Length];		
 		ShouldAdd = ArrayPrefs.GetIntArray("Arenas");
 		for(int j = 0; j < arenas.Length && j < ShouldAdd.Length; j++)
         	arenas[j].Unlocked = ShouldAdd[j] == 1;	
@@ -69,9 +68,7 @@ public class Arena : MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual
 	void OnDisable () {
-		int[] ShouldAdd = null;
-		
-		ShouldAdd = new int[arenas.Length];
+		int[] ShouldAdd = new int[arenas.Length];
 		for(int i = 0; i < arenas.Length; i++)
 			ShouldAdd[i] = (arenas[i].Unlocked) ? 1 : 0;		
 		

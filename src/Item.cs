@@ -15,7 +15,6 @@ public class Item : MonoBehaviour {
 			for(int i=0;i<Items.Length;i++)quan[i]=Items[i].Quantity;
 			ArrayPrefs.SetIntArray("Inventory",quan);
 		}
-		quan=new int[Items.Length];
 		quan=ArrayPrefs.GetIntArray("Inventory");
 		for(int i=0;i<Items.Length && i<quan.Length;i++)Items[i].Quantity=quan[i];
 	}
@@ -25,8 +24,7 @@ public class Item : MonoBehaviour {
 	}
 
 	public void OnDisable () {
-		int[] quan = new int[0];
-		quan=new int[Items.Length];
+		int[] quan = new int[Items.Length];
 		for(int i=0;i<Items.Length;i++)quan[i]=Items[i].Quantity;
 		ArrayPrefs.SetIntArray("Inventory",quan);
 	}

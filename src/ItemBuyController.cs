@@ -65,8 +65,7 @@ private Localization loc;
 			Qty.text = "x"+Item.Manager.Items[Game.SelectedItemIndex].Quantity.ToString();
 			
 			//save inventory
-			int[] inv = null;
-			inv = new int[Item.Manager.Items.Length];
+			int[] inv = new int[Item.Manager.Items.Length];
 			for (int i=0;i<Item.Manager.Items.Length;i++)
 				inv[i] = Item.Manager.Items[i].Quantity;
 			ArrayPrefs.SetIntArray("Inventory", inv);

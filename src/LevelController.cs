@@ -24,8 +24,6 @@ using UnityEngine;
 		it.transform.parent = Grid.transform;
 		it.transform.localScale = new Vector3(1,1,1);
 		
-		uniqueItem = GameObject.FindGameObjectsWithTag("Element");
-		
 		UIDragObject dragObj = it.GetComponent<UIDragObject>();
 		dragObj.target = Grid.transform;
 		

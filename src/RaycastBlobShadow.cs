@@ -22,7 +22,7 @@ public class RaycastBlobShadow : MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual 
 	void Update() {        
-        RaycastHit groundCast = new RaycastHit();
+        RaycastHit groundCast;
         if ( Physics.Raycast(transform.position, -1.0f*Vector3.up, out groundCast, 100.0f, 11))        
         {
             Debug.Log("Ground!");

@@ -35,7 +35,6 @@ public class ShopController : UnityEngine.MonoBehaviour
 	}
 	public virtual void Update()
 	{
-		bool isShown = true;
 		FreeCoinButton.SetActive(false);
 		
 		if (BackFunction != null && UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
@@ -43,7 +42,7 @@ public class ShopController : UnityEngine.MonoBehaviour
 			BackFunction();
 		}
 		if(!UnityEngine.Application.isEditor)
-			FreeCoinButton.SetActive(Muneris.Takeover.Takeovers.CheckAvailability("offers").AvailableCount.HasValue & isShown & Muneris.Takeover.Takeovers.CheckAvailability("offers").AvailableCount.GetValueOrDefault() > 0);			
+			FreeCoinButton.SetActive(Muneris.Takeover.Takeovers.CheckAvailability("offers").AvailableCount > 0);			
 	}
 	public virtual void OnNotice(UnityEngine.GameObject go)
 	{

@@ -80,8 +80,7 @@ public class StatBuyController : UnityEngine.MonoBehaviour
             
 			Qty.text = "x" + Item.Manager.Items[Game.SelectedItemIndex].Quantity.ToString();
 			
-			int[] Inventory;
-			Inventory = new int[Item.Manager.Items.Length];
+			int[] Inventory = new int[Item.Manager.Items.Length];
 			for (int i = 0; i < Item.Manager.Items.Length; ++i)
 			{
 				Inventory[i] = Item.Manager.Items[i].Quantity;

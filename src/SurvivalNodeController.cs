@@ -29,7 +29,7 @@ public class SurvivalNodeController : UnityEngine.MonoBehaviour
 	}
 	public virtual void OnEnable()
 	{
-		bool disabled = default(bool);
+		bool disabled;
 		switch (nodeType)
 		{
 			case SurvivalNodeTypes.Enemy:

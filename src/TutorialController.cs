@@ -254,11 +254,11 @@ public class TutorialController : UnityEngine.MonoBehaviour
 	
 	
 	public virtual void OnNextPress()
-	{ bool alreadyChanged = true;
+	{
 		UnityEngine.Debug.Log("ON NEXT");
 			if(NextDelay <= 0)
 			{
-				if(stateChanged == alreadyChanged)
+				if(stateChanged)
 					return;
 				OnNext();
 			}

@@ -109,8 +109,7 @@ public class UltimatrixController : MonoBehaviour
             evt.Add("selected", Game.Manager.P1.Name);			
             Muneris.AppEvent.AppEvents.Report("Ultimatrix Purchase", evt);
 			
-			AudioClip snd = null;
-			snd = (AudioClip)Resources.Load("Audio/Callouts/" + Game.Manager.P1.Name);
+			AudioClip snd = (AudioClip)Resources.Load("Audio/Callouts/" + Game.Manager.P1.Name);
 				
 			if(snd)
 				Audio.PlaySound(snd, false);
