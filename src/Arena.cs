@@ -43,20 +43,20 @@ public class Arena : MonoBehaviour
 		foreach(ArenaEntry a in arenas)
 			Arenas[a.Name] = a;
 		
-		int[] ShouldAdd = null;	
+		int[] UnlockedStates = null;	
 		
 		if(SecurePrefs.HasKey("Arenas") == false)
 		{
-			ShouldAdd = new int[arenas.Length];
+			UnlockedStates = new int[arenas.Length];
 			for(int i = 0; i < arenas.Length; i++)
-				ShouldAdd[i] = (arenas[i].Unlocked) ? 1 : 0;		
+				UnlockedStates[i] = (arenas[i].Unlocked) ? 1 : 0;		
 			
-			ArrayPrefs.SetIntArray("Arenas", ShouldAdd);
+			ArrayPrefs.SetIntArray("Arenas", UnlockedStates);
 		}
 		
-		ShouldAdd = ArrayPrefs.GetIntArray("Arenas");
-		for(int j = 0; j < arenas.Length && j < ShouldAdd.Length; j++)
-        	arenas[j].Unlocked = ShouldAdd[j] == 1;	
+		UnlockedStates = ArrayPrefs.GetIntArray("Arenas");
+		for(int j = 0; j < arenas.Length && j < UnlockedStates.Length; j++)
+        	arenas[j].Unlocked = UnlockedStates[j] == 1;	
     }
 
 	#endregion   
@@ -68,11 +68,11 @@ public class Arena : MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual
 	void OnDisable () {
-		int[] ShouldAdd = new int[arenas.Length];
+		int[] UnlockedStates = new int[arenas.Length];
 		for(int i = 0; i < arenas.Length; i++)
-			ShouldAdd[i] = (arenas[i].Unlocked) ? 1 : 0;		
+			UnlockedStates[i] = (arenas[i].Unlocked) ? 1 : 0;		
 		
-		ArrayPrefs.SetIntArray("Arenas", ShouldAdd);
+		ArrayPrefs.SetIntArray("Arenas", UnlockedStates);
 	}
 
 	#endregion 

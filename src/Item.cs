@@ -65,10 +65,10 @@ public class Item : MonoBehaviour {
 	}
 
 	public void LevelCheck(){
-		int newPylon = (int)((Game.Manager.P1.Attack + Game.Manager.P1.Defense + Game.Manager.P1.Throw - 6) / 6);
+		int newLevel = (int)((Game.Manager.P1.Attack + Game.Manager.P1.Defense + Game.Manager.P1.Throw - 6) / 6);
 		//level up player after end battle
-		if(newPylon > Game.Manager.P1.Level){
-			Game.Manager.P1.Level=newPylon;
+		if(newLevel > Game.Manager.P1.Level){
+			Game.Manager.P1.Level=newLevel;
 			Game.Manager.P1.Health=Game.Manager.P1.baseHealth+(Game.Manager.P1.Level*Game.Manager.P1.hpModifier-20);
 		}
 		float[] CharSheet = new float[10];

@@ -23,12 +23,12 @@ private Localization loc;
 		if (locale) loc = locale;
 		string fnt = loc.Get("DlgFont");
 		if (fnt!="DlgFont" && Name.font.name!=fnt) {
-			GameObject glyph = (GameObject)Resources.Load("Fonts/"+fnt);
-			Name.font = glyph.GetComponent<UIFont>();
-			Price.font = glyph.GetComponent<UIFont>();
-			Desc.font = glyph.GetComponent<UIFont>();
-			Qty.font = glyph.GetComponent<UIFont>();
-			Coins.font = glyph.GetComponent<UIFont>();
+			GameObject fontAsset = (GameObject)Resources.Load("Fonts/"+fnt);
+			Name.font = fontAsset.GetComponent<UIFont>();
+			Price.font = fontAsset.GetComponent<UIFont>();
+			Desc.font = fontAsset.GetComponent<UIFont>();
+			Qty.font = fontAsset.GetComponent<UIFont>();
+			Coins.font = fontAsset.GetComponent<UIFont>();
 		}
 	}
 	

@@ -38,11 +38,11 @@ using System.Collections;
 		if (locale) loc = locale;
 		string fnt = loc.Get("DlgFont");
 		if (fnt!="DlgFont" && itemName.font.name!=fnt) {
-			GameObject glyph = (GameObject)Resources.Load("Fonts/"+fnt);
-			itemName.font = glyph.GetComponent<UIFont>();
+			GameObject fontAsset = (GameObject)Resources.Load("Fonts/"+fnt);
+			itemName.font = fontAsset.GetComponent<UIFont>();
 			if (itemDesc)
-				itemDesc.font = glyph.GetComponent<UIFont>();
-			itemQuantity.font = glyph.GetComponent<UIFont>();
+				itemDesc.font = fontAsset.GetComponent<UIFont>();
+			itemQuantity.font = fontAsset.GetComponent<UIFont>();
 		}
 	}
 	

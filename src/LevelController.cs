@@ -36,10 +36,10 @@ using UnityEngine;
 	public void MoveDown(int MyRef) {
      for(int i=0; i<=uniqueItem.Length - 1; i++) {
           if(i > MyRef) {
-               Transform tmpPos = uniqueItem[i].transform;
-               Vector3 pos = tmpPos.localPosition;
-               pos.x = tmpPos.localPosition.x + 125;
-               tmpPos.localPosition = pos;
+               Transform itemTransform = uniqueItem[i].transform;
+               Vector3 pos = itemTransform.localPosition;
+               pos.x = itemTransform.localPosition.x + 125;
+               itemTransform.localPosition = pos;
           }
           
           
@@ -47,8 +47,8 @@ using UnityEngine;
 	}	
 	
 	public void Arrange() {
-	UIGrid someGrid = Grid.GetComponent<UIGrid>();
-	someGrid.repositionNow = true;
+	UIGrid grid = Grid.GetComponent<UIGrid>();
+	grid.repositionNow = true;
     }
  
 	public void Exit () {

@@ -100,9 +100,9 @@ public class Survival : MonoBehaviour {
 
 	public void AssignEnemy () {
 		//generate a character p2 will equal p1's level/2 or p1's level if it is 1
-		int randomLevel = Mathf.Clamp(Game.Manager.P1.Level/2,1,Game.Manager.P1.Level);
+		int enemyLevel = Mathf.Clamp(Game.Manager.P1.Level/2,1,Game.Manager.P1.Level);
 		int randomIndex = Random.Range(0, Character.Manager.Characters.Length);
-		Game.Manager.P2 = Character.Manager.Characters[randomIndex].GenerateCharacter(randomLevel,randomLevel);
+		Game.Manager.P2 = Character.Manager.Characters[randomIndex].GenerateCharacter(enemyLevel,enemyLevel);
 		Game.P2Index=randomIndex;
 	}
 

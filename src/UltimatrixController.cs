@@ -41,9 +41,9 @@ public class UltimatrixController : MonoBehaviour
 		if( locale )
 			loc = locale;
 		
-		string key = loc.Get("DlgFont");
-		if(key != "DlgFont" && Name.font.name != key){			
-			GameObject font = (GameObject)Resources.Load("Fonts/" + key);
+		string newFont = loc.Get("DlgFont");
+		if(newFont != "DlgFont" && Name.font.name != newFont){			
+			GameObject font = (GameObject)Resources.Load("Fonts/" + newFont);
 			Name.font = (UIFont)font.GetComponent(typeof(UIFont));
 		}
 	}
@@ -92,9 +92,9 @@ public class UltimatrixController : MonoBehaviour
 			Game.P1Index = iVal;
 			Game.Manager.P1 = Character.Manager.GetCharacter(iVal);
 			
-			string key = loc.Get(Game.Manager.P1.Name);
-			if(key != Name.text)
-				Name.text = key;
+			string tempName = loc.Get(Game.Manager.P1.Name);
+			if(tempName != Name.text)
+				Name.text = tempName;
 			
 			Level.text = Game.Manager.P1.Level.ToString();
 			Health.text = Game.Manager.P1.Health.ToString();
@@ -204,9 +204,9 @@ public class UltimatrixController : MonoBehaviour
 	// -----------------------------------------------------------------
 	public virtual 
 	void OnStats() {
-		string key = loc.Get(Game.Manager.P1.Name);
-		if(key != Name.text)
-			Name.text = key;
+		string tempName = loc.Get(Game.Manager.P1.Name);
+		if(tempName != Name.text)
+			Name.text = tempName;
 		Level.text = Game.Manager.P1.Level.ToString();
 		Health.text = Game.Manager.P1.Health.ToString();
 		Attack.text = Game.Manager.P1.Attack.ToString();
