@@ -22,7 +22,7 @@ using UnityEngine;
 		it.tag = "Element";
 		it.name = "Item";
 		it.transform.parent = Grid.transform;
-		it.transform.localScale = new Vector3(1,1,1);
+		it.transform.localScale = Vector3.one;
 		
 		UIDragObject dragObj = it.GetComponent<UIDragObject>();
 		dragObj.target = Grid.transform;

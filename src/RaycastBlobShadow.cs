@@ -23,7 +23,7 @@ public class RaycastBlobShadow : MonoBehaviour
 	public virtual 
 	void Update() {        
         RaycastHit groundCast;
-        if ( Physics.Raycast(transform.position, -1.0f*Vector3.up, out groundCast, 100.0f, 11))        
+        if ( Physics.Raycast(transform.position, -Vector3.up, out groundCast, 100.0f, 11))        
         {
             Debug.Log("Ground!");
             transform.position = new Vector3(transform.position.x, groundCast.point.y + 0.1f, transform.position.z);
