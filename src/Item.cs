@@ -9,7 +9,7 @@ public class Item : MonoBehaviour {
 
 	public void Start () {
 		DontDestroyOnLoad(this);
-		int[] quan = new int[0];
+		int[] quan;
 		if(!SecurePrefs.HasKey("Inventory")){
 			quan=new int[Items.Length];
 			for(int i=0;i<Items.Length;i++)quan[i]=Items[i].Quantity;
